@@ -20,8 +20,6 @@ public class DisplayWidgetsControl : MonoBehaviour {
     }
 
     void Start() {
-        // Sets the flag to -1 right before reading it, so the check below is never true.
-        PlayerPrefs.SetInt("Display", -1);
         if (PlayerPrefs.GetInt("Display", -1) == 1) {
             DestroyObject(this.gameObject);
         } else {

@@ -60,6 +60,7 @@ public class GameData: MonoBehaviour {
 
     public static IEnumerator WaitAndLoadLevel(float waitTime) {
         yield return new WaitForSeconds(waitTime);
+        changeScene.changeSceneName = "Level" + currentLevel;
         // The first call loads asynchronously and clears the flag, so later calls load
         // synchronously.
         if (firstLoadScene) {
@@ -67,7 +68,7 @@ public class GameData: MonoBehaviour {
             firstLoadScene = false;
         }
         else if (currentLevel > 20) {
-            Application.LoadLevel("Chooselevel");
+            Application.LoadLevel("ChooseLevel");
         } else {
             Application.LoadLevel("LoadLevelScene");
         }

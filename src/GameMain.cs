@@ -205,8 +205,8 @@ public class GameMain : MonoBehaviour {
 
         // The lights are optional; both are assumed present if the left one is.
         if (carTarget.leftLight != null) {
-            // The brake sets torque to 50, never 100, so this branch turns the lights off.
-            if (carTarget.nowCarBreakToque == 100) {
+            // Both lamps light while the brake holds its torque of 50.
+            if (carTarget.nowCarBreakToque == 50) {
                 carTarget.leftLight.enabled = true;
                 carTarget.rightLight.enabled = true;
             } else {
