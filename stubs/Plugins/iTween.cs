@@ -114,6 +114,8 @@ public class iTween : MonoBehaviour
         return a + d * p;
     }
 
+    void OnDestroy() { running.Remove(this); }
+
     void Finish(bool completed)
     {
         stopped = true;
