@@ -28,7 +28,7 @@ public class GoodsControl : MonoBehaviour
         if (collision.gameObject.name == "Floor")
         {
             drop = true;
-            audio.Play();
+            if (GameData.isOnSound) audio.Play();
 
         }
         else if (collision.gameObject.name == "Good")
@@ -41,14 +41,14 @@ public class GoodsControl : MonoBehaviour
                 inUnloadArea = true;
                 drop = true;
             }
-            if (t <= 5)
+            if (t <= 5 && GameData.isOnSound)
             {
                 audio.Play();
             }
         }
         else if (collision.gameObject.name == "Car")
         {
-            if (t <= 5)
+            if (t <= 5 && GameData.isOnSound)
             {
                 audio.Play();
             }

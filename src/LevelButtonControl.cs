@@ -98,7 +98,7 @@ public class LevelButtonControl : MonoBehaviour
         StartCoroutine(GameData.WaitAndLoadLevel(2));
     }
     /// <summary>
-    /// Enabling also subscribes LoadLevel, which OnDisable removes. The tens digit shows only for
+    /// Enabling also subscribes LoadLevel once, which OnDisable removes. The tens digit shows only for
     /// levels above 9.
     /// </summary>
     private void SetButtonEnable(bool flag)
@@ -111,6 +111,7 @@ public class LevelButtonControl : MonoBehaviour
             {
                 ten.renderer.enabled = true;
             }
+            button.OnClick -= LoadLevel;
             button.OnClick += LoadLevel;
             button.enabled = true;
         }

@@ -85,11 +85,10 @@ public class PanCtrl : MonoBehaviour
             }
             cPoint = cPoint - panCenter;
             int arow = 0;
-            // The direction comes from whether the slope angle rose. Vector2.Angle gives the
-            // unsigned size of the step in degrees.
-            float deltaAngle= Mathf.Atan(cPoint.y/cPoint.x);
-            float deltaAngle1 = Mathf.Atan(sPoint.y / sPoint.x);
-            if (deltaAngle > deltaAngle1)
+            // The direction comes from the sign of the cross product: positive turns anticlockwise.
+            // Vector2.Angle gives the unsigned size of the step in degrees.
+            float deltaAngle = sPoint.x * cPoint.y - sPoint.y * cPoint.x;
+            if (deltaAngle > 0)
                 arow = 1;
             else
                 arow = -1;

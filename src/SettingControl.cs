@@ -59,7 +59,7 @@ public class SettingControl : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             begin = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if (begin.y <= 0.2f && begin.y <= 0.4f && begin.x <= positionLimit.y && begin.y >= positionLimit.x)
+            if (begin.y <= 0.2f && begin.y >= -0.4f && begin.x <= positionLimit.y && begin.x >= positionLimit.x)
             {
                 isTouch = true;
                 // A touch above y = -0.1 drives the sound slider; one below drives music.

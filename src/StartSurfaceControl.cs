@@ -16,7 +16,7 @@ public class StartSurfaceControl : MonoBehaviour
 	public GameObject loadingPlayerPrefs;
 
 	private float leftTime;
-	public  float timeInterval = 1.0f;
+	public  float timeInterval = 2.5f;
 
 	// Use this for initialization
 	void Start () {
@@ -46,8 +46,8 @@ public class StartSurfaceControl : MonoBehaviour
 		
 		if (leftTime <= 0f)
 		{
-			// The pulse and the scale-back together take 2.5 seconds, longer than the default
-			// one-second interval, so a new pulse starts before the last one ends.
+			// The pulse and the scale-back together take 2.5 seconds, the default interval, so a
+			// new pulse starts as the last one ends.
 			leftTime = timeInterval;
 			iTween.ScaleTo(b_StartGame.gameObject, iTween.Hash("scale",new  Vector3(1.1f, 1.1f, 1.1f),
 			                                                                 "time", 1.5f, "easetype", "easeInOutBack"));

@@ -48,7 +48,7 @@ public class StopMenu : MonoBehaviour {
 	public void Show()
 	{
 		gameObject.active = true;
-		transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
+		transform.localScale = new Vector3 (0, 0, 1);
 
 		GameData.isStop = true;
 		iTween.ScaleTo(gameObject, iTween.Hash("name", "stopmenu", "time", 0.3, "x", 1, "y", 1, "EaseType", "easeOutBack")); 

@@ -56,13 +56,14 @@ public class houseadnew : UIButtonColor
 		yield return www;
 
 		// The reply must hold at least three parts split by -vg-: the second is the click link and
-		// the third the image address.
+		// the third the image address. Any other reply leaves the banner unloaded.
 		string[] arr=www.text.Split(new string[]{"-vg-"}, StringSplitOptions.None);
+		if (arr.Length < 3) yield break;
 		bannerurl=arr[1].ToString();
 		// return the banner using the banner url
 		www = new WWW(arr[2].ToString());
-		// Set the download banner size
-		bannerimg = new Texture2D(300, 250, TextureFormat.DXT1, false);
+		// Set the download banner size; a reload reuses the same texture
+		if (bannerimg == null) bannerimg = new Texture2D(300, 250, TextureFormat.DXT1, false);
 		yield return www; 
 		// Load the banner
 		www.LoadImageIntoTexture(bannerimg); 

@@ -62,6 +62,9 @@ public class MenuTests : GameTest
     {
         Run("click b_Setting", "wait 0.1");
         Assert.Equal(1, Find("soundDot").transform.localPosition.x);
+        Run("mouse 200 240", "mousedown", "mouse 350 240", "mouseup", "mouse 400 160", "mousedown", "mouse 350 160", "mouseup");
+        Assert.Equal(1, Find("soundDot").transform.localPosition.x);
+        Assert.Equal(1, Find("BgmDot").transform.localPosition.x);
         Run("mouse 400 240", "mousedown", "mouse 350 240");
         Assert.Equal(-0.5f, Find("soundDot").transform.localPosition.x, 3);
         Assert.Equal(66.25f, Get<tk2dTiledSprite>("soundStrip").dimensions.x, 2);
@@ -134,6 +137,14 @@ public class MenuTests : GameTest
         Run("wait 0.2");
         Assert.Equal("Level2", Scene);
         Assert.Contains("[scene LoadLevelScene]", output.ToString());
+        GameData.isDebugVersioin = true;
+        try
+        {
+            Begin(false);
+            Run("click b_StartGame", "click Button_1");
+            Assert.False(Exists("LoadingOverlay(Clone)#2"));
+        }
+        finally { GameData.isDebugVersioin = false; }
     }
 
     [Fact]

@@ -56,7 +56,7 @@ public class RuleTests : GameTest
         PanCtrl pan = Get<PanCtrl>("Pan");
         for (int i = 0; i < 2; i++)
             Run("touch 0 Began 150 40", "touch 0 Moved 50 41", "touch 0 Moved 110 140", "touch 0 Ended 110 140");
-        Assert.Equal(360 - 50 / 60f, pan.angle, 2);
+        Assert.Equal(-360 + 50 / 60f, pan.angle, 2);
     }
 
     [Fact]
