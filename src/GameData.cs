@@ -67,7 +67,7 @@ public class GameData: MonoBehaviour {
             Application.LoadLevelAsync("LoadLevelScene");
             firstLoadScene = false;
         }
-        else if (currentLevel > 20) {
+        else if (currentLevel > totalLevel) {
             Application.LoadLevel("ChooseLevel");
         } else {
             Application.LoadLevel("LoadLevelScene");
