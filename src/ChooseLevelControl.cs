@@ -84,12 +84,12 @@ public class ChooseLevelControl : MonoBehaviour {
 			isTouch = false;
 			// Releases within 0.3 s count as flicks; longer drags just snap to the current page.
 			if (deltaTime <= 0.3f) {
-				float condition = Camera.main.ScreenToWorldPoint(Input.mousePosition).x - begin.x;				
+				float deltaMove = Camera.main.ScreenToWorldPoint(Input.mousePosition).x - begin.x;				
 				// Dragging right by more than 0.5 world units goes back a group; left by more goes
 				// forward.
-				if (condition > 0.5f) {
+				if (deltaMove > 0.5f) {
 					PrePage();
-				} else if (condition < -0.5f) {
+				} else if (deltaMove < -0.5f) {
 					NextPage();
 				} else {
 					// Stop any running move first so two tweens don't fight over the parent's
@@ -145,14 +145,14 @@ public class ChooseLevelControl : MonoBehaviour {
 	int GetCurrentPage() {
 		// Linear scan for the page with the smallest |x|; ties keep the lower index.
 		float dis = Mathf.Abs(pages[0].transform.position.x);
-		int condition = 0;
+		int nearest = 0;
 		for (int i = 1;i<pages.Length;i++) {
 			if (dis>Mathf.Abs(pages[i].transform.position.x)) {
-				condition = i;
+				nearest = i;
 				dis = Mathf.Abs(pages[i].transform.position.x);
 			}
 		}
-		return condition;
+		return nearest;
 	}
 	
 	public void FreshCurrentScale() {

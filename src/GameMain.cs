@@ -127,16 +127,16 @@ public class GameMain : MonoBehaviour {
         }
     }
 
-    void OnGasDown(tk2dButton soure) {
+    void OnGasDown(tk2dButton source) {
         gasButton.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1);
-        int rotateDirct = 1;
+        int rotateDirection = 1;
         // With the toggle off, torque is negative, so the truck drives in reverse.
         if (TierodButton.IsOn == false) {
-            rotateDirct = -1;
+            rotateDirection = -1;
         }
         // Only the front wheels get motor torque.
-        carTarget.wfr.motorTorque = rotateDirct * carTarget.maxMoto;
-        carTarget.wfl.motorTorque = rotateDirct * carTarget.maxMoto;
+        carTarget.wfr.motorTorque = rotateDirection * carTarget.maxMoto;
+        carTarget.wfl.motorTorque = rotateDirection * carTarget.maxMoto;
 
         // Start the engine sound once; Update fades it and clears the flag once it is silent.
         if (isMotoSoundPlaying == false) {
@@ -147,20 +147,20 @@ public class GameMain : MonoBehaviour {
     }
 
 
-    void OnGasUp(tk2dButton soure) {
+    void OnGasUp(tk2dButton source) {
         gasButton.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0.6f);
         carTarget.wfr.motorTorque = 0;
         carTarget.wfl.motorTorque = 0;
        
     }
 
-    void OnBreakDown(tk2dButton soure) {
+    void OnBreakDown(tk2dButton source) {
 		// Holding the brake raises torque to 50; it is applied only while motor torque is 0.
 		carTarget.nowCarBreakToque = 50;
         breakeButton.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1);
     }
 
-    void OnBreakUp(tk2dButton soure) {
+    void OnBreakUp(tk2dButton source) {
 		carTarget.nowCarBreakToque = carTarget.carBreakToque;
         breakeButton.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0.6f);
     }
@@ -182,11 +182,11 @@ public class GameMain : MonoBehaviour {
         if (GameData.isStop == false) {
             // Time runs only while not paused; the displayed value is truncated and floored at 0.
             GameData.gameTime -= Time.deltaTime;
-            int ti = (int)GameData.gameTime;
-            if (ti < 0) {
-                ti = 0;
+            int seconds = (int)GameData.gameTime;
+            if (seconds < 0) {
+                seconds = 0;
             }
-            Timetext.text = "Time:" + ti.ToString() + "s";
+            Timetext.text = "Time:" + seconds.ToString() + "s";
             Timetext.Commit();
         }
         

@@ -21,9 +21,9 @@ public class GoodsControl : MonoBehaviour
     }
     void OnCollisionEnter(Collision collision)
     {
-        // t is 0 to 49, and t <= 5 holds for 6 of the 50 values. That gives a 12% chance of the
-        // knock sound on cargo or car contact.
-        int t = Random.Range(0, 50);
+        // roll is 0 to 49, and roll <= 5 holds for 6 of the 50 values. That gives a 12% chance of
+        // the knock sound on cargo or car contact.
+        int roll = Random.Range(0, 50);
         // Matching is by GameObject name, so renaming "Floor", "Good" or "Car" changes behaviour.
         if (collision.gameObject.name == "Floor")
         {
@@ -41,14 +41,14 @@ public class GoodsControl : MonoBehaviour
                 inUnloadArea = true;
                 drop = true;
             }
-            if (t <= 5 && GameData.isOnSound)
+            if (roll <= 5 && GameData.isOnSound)
             {
                 audio.Play();
             }
         }
         else if (collision.gameObject.name == "Car")
         {
-            if (t <= 5 && GameData.isOnSound)
+            if (roll <= 5 && GameData.isOnSound)
             {
                 audio.Play();
             }

@@ -158,17 +158,17 @@ public class HelpControl : MonoBehaviour
     /// </summary>
     private int GetCurrentPage()
     {
-        float closeday = Mathf.Abs(helpPages[0].transform.position.x);
-        int mininum = 0;
+        float distance = Mathf.Abs(helpPages[0].transform.position.x);
+        int nearest = 0;
         for (int i = 1; i < helpPages.Length; i++)
         {
-            if (closeday > Mathf.Abs(helpPages[i].transform.position.x))
+            if (distance > Mathf.Abs(helpPages[i].transform.position.x))
             {
-                mininum = i;
-                closeday = Mathf.Abs(helpPages[i].transform.position.x);
+                nearest = i;
+                distance = Mathf.Abs(helpPages[i].transform.position.x);
             }
         }
-        return mininum;
+        return nearest;
     }
     void OnGUI()
     {

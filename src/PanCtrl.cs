@@ -14,7 +14,7 @@ public class PanCtrl : MonoBehaviour
     private Vector2 sPoint;
     public Camera UIcamera;
     private bool isTouch;
-    private int fint=-1;
+    private int touchIndex=-1;
     private int fId;
     private Touch nowTouch;
     private tk2dSprite sprite;
@@ -52,7 +52,7 @@ public class PanCtrl : MonoBehaviour
                     sprite.color = new Color(1, 1, 1, 1);
                     fId = t.fingerId;
                     nowTouch = t;
-                    fint = i;
+                    touchIndex = i;
                     cPoint.Set(nowTouch.position.x, nowTouch.position.y);
                     // Touch points are stored relative to the dial centre.
                     cPoint = cPoint - panCenter;
@@ -84,15 +84,15 @@ public class PanCtrl : MonoBehaviour
                 }
             }
             cPoint = cPoint - panCenter;
-            int arow = 0;
+            int direction = 0;
             // The direction comes from the sign of the cross product: positive turns anticlockwise.
             // Vector2.Angle gives the unsigned size of the step in degrees.
-            float deltaAngle = sPoint.x * cPoint.y - sPoint.y * cPoint.x;
-            if (deltaAngle > 0)
-                arow = 1;
+            float cross = sPoint.x * cPoint.y - sPoint.y * cPoint.x;
+            if (cross > 0)
+                direction = 1;
             else
-                arow = -1;
-            nowAngle = arow*Vector2.Angle(cPoint,sPoint);
+                direction = -1;
+            nowAngle = direction*Vector2.Angle(cPoint,sPoint);
             angle += nowAngle;
             nowAngle = 0;
             // The current point becomes the reference, so each frame adds only the step since the
