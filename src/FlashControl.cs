@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class FlashControl : MonoBehaviour {
 	
-	private int i = 5;
+	private int frameCount = 5;
 	
 	public int FlashSpeed = 10;               // 设置频率
 		
@@ -15,14 +15,14 @@ public class FlashControl : MonoBehaviour {
     /// Hides the renderer at count 0 and shows it at FlashSpeed/2, cycling every FlashSpeed frames.
     /// </summary>
     void Update () {
-		if(i == 0){
+		if(frameCount == 0){
 			gameObject.renderer.enabled = false;
-		}else if(i == FlashSpeed/2){
+		}else if(frameCount == FlashSpeed/2){
 			gameObject.renderer.enabled = true;
 		}
-		i++;
+		frameCount++;
 		// FlashSpeed must be nonzero, or the modulo throws.
-		i = i%FlashSpeed;
+		frameCount = frameCount%FlashSpeed;
 	}
 
 	

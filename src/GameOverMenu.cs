@@ -25,11 +25,11 @@ public class GameOverMenu : MonoBehaviour {
         // Starts hidden at zero X/Y scale; Show scales it up.
         transform.localScale = new Vector3(0, 0, 1);
 
-        retryButton.OnClick += OnReSet;
+        retryButton.OnClick += OnReset;
 
     }
 
-    void OnReSet() {
+    void OnReset() {
         GameData.Reset();
         // Every second retry reloads through the loading scene and resets the count.
         GameData.showadsdeada += 1;

@@ -44,7 +44,7 @@ public class GameWinMenu : MonoBehaviour
         Application.LoadLevel("ChooseLevel");
     }
 
-    private void LoadStartSuiface()
+    private void LoadStartSurface()
     {
         Application.LoadLevel("StartSurface");
     }

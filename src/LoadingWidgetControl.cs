@@ -4,7 +4,7 @@ public class LoadingWidgetControl : MonoBehaviour
 {
 
     public tk2dSprite LoadingStripe;
-    Vector3 rotationVection;
+    Vector3 rotationVector;
     public float rotatioinSpeed = 0;
     public tk2dSpriteAnimator animation1;
     // Use this for initialization
@@ -12,14 +12,14 @@ public class LoadingWidgetControl : MonoBehaviour
     {
         
         animation1.GetComponent<tk2dSpriteAnimator>().Play("Dot");
-        rotationVection = LoadingStripe.transform.localRotation.eulerAngles;//初始化方向向量
+        rotationVector = LoadingStripe.transform.localRotation.eulerAngles;//初始化方向向量
     }
 
     // Update is called once per frame
     void Update()
     {
         // Adds rotatioinSpeed degrees every frame, so the spin rate follows the frame rate.
-        rotationVection.z += rotatioinSpeed;
-        LoadingStripe.gameObject.transform.localRotation = Quaternion.Euler(rotationVection);
+        rotationVector.z += rotatioinSpeed;
+        LoadingStripe.gameObject.transform.localRotation = Quaternion.Euler(rotationVector);
     }
 }
