@@ -30,10 +30,10 @@ public class GameData: MonoBehaviour {
     public static bool firstLoadScene = true;
 
     /// <summary>
-    /// showadsdeada counts retries; GameOverMenu resets it to 0 at 2.
+    /// retryCount counts game-over retries; GameOverMenu resets it to 0 at 2.
     /// </summary>
     public static int showadsa = 3;
-    public static int showadsdeada = 0;
+    public static int retryCount = 0;
 
 	// Use this for initialization
 	void Start () {

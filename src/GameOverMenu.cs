@@ -32,9 +32,9 @@ public class GameOverMenu : MonoBehaviour {
     void OnReset() {
         GameData.Reset();
         // Every second retry reloads through the loading scene and resets the count.
-        GameData.showadsdeada += 1;
-        if (GameData.showadsdeada >= 2) {
-            GameData.showadsdeada = 0;
+        GameData.retryCount += 1;
+        if (GameData.retryCount >= 2) {
+            GameData.retryCount = 0;
             Application.LoadLevel("LoadLevelScene");
         }
         else {

@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(output);
         GameData.currentLevel = 1;
         GameData.firstLoadScene = true;
-        GameData.showadsdeada = 0;
+        GameData.retryCount = 0;
         GameData.isPC = true;
         Host.Start(android, prefs);
     }

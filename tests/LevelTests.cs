@@ -175,10 +175,10 @@ public class LevelTests : GameTest
     public void GameOverRetry_ReloadsTheLevel_AndEverySecondGoesThroughLoading()
     {
         Run("collide Car Wall", "click OverRetry");
-        Assert.Equal(1, GameData.showadsdeada);
+        Assert.Equal(1, GameData.retryCount);
         Assert.DoesNotContain("[scene LoadLevelScene]\n[scene Level1]\n[scene Level1]", output.ToString().Replace("\r", ""));
         Run("collide Car Wall", "click OverRetry", "wait 0.1");
-        Assert.Equal(0, GameData.showadsdeada);
+        Assert.Equal(0, GameData.retryCount);
         Assert.EndsWith("[scene Level1]\n[scene LoadLevelScene]\n[scene Level1]", string.Join("\n", output.ToString().Replace("\r", "").Split('\n').Where(l => l.StartsWith("[scene"))));
         Run("collide Car Wall", "click OverChoose");
         Assert.Equal("ChooseLevel", Scene);
