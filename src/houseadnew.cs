@@ -59,9 +59,9 @@ public class houseadnew : UIButtonColor
 		// the third the image address. Any other reply leaves the banner unloaded.
 		string[] arr=www.text.Split(new string[]{"-vg-"}, StringSplitOptions.None);
 		if (arr.Length < 3) yield break;
-		bannerurl=arr[1].ToString();
+		bannerurl=arr[1];
 		// return the banner using the banner url
-		www = new WWW(arr[2].ToString());
+		www = new WWW(arr[2]);
 		// Set the download banner size; a reload reuses the same texture
 		if (bannerimg == null) bannerimg = new Texture2D(300, 250, TextureFormat.DXT1, false);
 		yield return www; 
@@ -69,13 +69,8 @@ public class houseadnew : UIButtonColor
 		www.LoadImageIntoTexture(bannerimg); 
 		
 		print("start "+Screen.width);
-		// Set a starting ratio multiplier
-		float ratioscale=1;
-		
 		newObjectWidth = bwidth;
 		newObjectHeight = bheight;
-		// Integer division: any screen narrower than 800 gives zero. This scale value is not used.
-		Vector3 scale = new Vector3(Screen.width/800, Screen.height/600,1);
 		// Tell the above called func that it can display the banner
 		loadedinfo=true;
 		
