@@ -217,24 +217,25 @@ namespace UnityEngine
             if (g == null)
             {
                 Component c = (Component)o;
-                if (c is Behaviour && ((Behaviour)c).isEnabled && c.awoken && c.gameObject.activeInHierarchy) Call(c, "OnDisable", null);
-                Call(c, "OnDestroy", null);
-                c.destroyed = true;
+                Retire(c);
                 c.gameObject.components.Remove(c);
                 return;
             }
             foreach (Transform t in g.transform.children.ToArray()) DestroyNow(t.gameObject);
-            foreach (Component c in g.components.ToArray())
-            {
-                if (c is Behaviour && ((Behaviour)c).isEnabled && c.awoken && g.activeInHierarchy) Call(c, "OnDisable", null);
-                Call(c, "OnDestroy", null);
-                c.destroyed = true;
-            }
+            foreach (Component c in g.components.ToArray()) Retire(c);
             g.destroyed = true;
             g.transform.SetParentLocal(null);
             objects.Remove(g);
             routines.RemoveAll(r => r.owner.gameObject == g);
             triggers.RemoveAll(p => p.Key.gameObject == g || p.Value == g);
+        }
+
+        /// <summary>A component's end: OnDisable where it was live, then OnDestroy.</summary>
+        static void Retire(Component c)
+        {
+            if (c is Behaviour && ((Behaviour)c).isEnabled && c.awoken && c.gameObject.activeInHierarchy) Call(c, "OnDisable", null);
+            Call(c, "OnDestroy", null);
+            c.destroyed = true;
         }
 
         internal static AsyncOperation Load(string name)
